@@ -36,6 +36,7 @@ namespace Telnoro.ReportPrint
 		private Hashtable optionYeMei=new Hashtable();
 		private HashtableEx optionJs=new HashtableEx();
 		private HashtableEx optionGp=new HashtableEx();
+		private ArrayList optionWz=new ArrayList();
 		private System.Windows.Forms.TextBox txtTitle;
 		private System.Windows.Forms.GroupBox ymGp2;
 		private System.Windows.Forms.GroupBox ymGp1;
@@ -725,6 +726,7 @@ namespace Telnoro.ReportPrint
 			this.btnGpDelete.Name = "btnGpDelete";
 			this.btnGpDelete.TabIndex = 4;
 			this.btnGpDelete.Text = "删除";
+			this.btnGpDelete.Click += new System.EventHandler(this.btnGpDelete_Click);
 			// 
 			// btnGpAdd
 			// 
@@ -801,6 +803,7 @@ namespace Telnoro.ReportPrint
 			this.btnWzDel.Name = "btnWzDel";
 			this.btnWzDel.TabIndex = 4;
 			this.btnWzDel.Text = "删除";
+			this.btnWzDel.Click += new System.EventHandler(this.btnWzDel_Click);
 			// 
 			// lstWz
 			// 
@@ -847,6 +850,7 @@ namespace Telnoro.ReportPrint
 			this.btnWzAdd.Name = "btnWzAdd";
 			this.btnWzAdd.TabIndex = 6;
 			this.btnWzAdd.Text = "增加";
+			this.btnWzAdd.Click += new System.EventHandler(this.btnWzAdd_Click);
 			// 
 			// txtWzRight
 			// 
@@ -902,13 +906,6 @@ namespace Telnoro.ReportPrint
 			// cmbWzLeft
 			// 
 			this.cmbWzLeft.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-			this.cmbWzLeft.Items.AddRange(new object[] {
-														   "第一页页眉",
-														   "第一页页脚",
-														   "偶数页页眉",
-														   "偶数页页脚",
-														   "奇数页页眉",
-														   "奇数页页脚"});
 			this.cmbWzLeft.Location = new System.Drawing.Point(328, 20);
 			this.cmbWzLeft.Name = "cmbWzLeft";
 			this.cmbWzLeft.Size = new System.Drawing.Size(144, 20);
@@ -917,13 +914,6 @@ namespace Telnoro.ReportPrint
 			// cmbWzCenter
 			// 
 			this.cmbWzCenter.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-			this.cmbWzCenter.Items.AddRange(new object[] {
-															 "第一页页眉",
-															 "第一页页脚",
-															 "偶数页页眉",
-															 "偶数页页脚",
-															 "奇数页页眉",
-															 "奇数页页脚"});
 			this.cmbWzCenter.Location = new System.Drawing.Point(328, 46);
 			this.cmbWzCenter.Name = "cmbWzCenter";
 			this.cmbWzCenter.Size = new System.Drawing.Size(144, 20);
@@ -932,13 +922,6 @@ namespace Telnoro.ReportPrint
 			// cmbWzRight
 			// 
 			this.cmbWzRight.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-			this.cmbWzRight.Items.AddRange(new object[] {
-															"第一页页眉",
-															"第一页页脚",
-															"偶数页页眉",
-															"偶数页页脚",
-															"奇数页页眉",
-															"奇数页页脚"});
 			this.cmbWzRight.Location = new System.Drawing.Point(328, 72);
 			this.cmbWzRight.Name = "cmbWzRight";
 			this.cmbWzRight.Size = new System.Drawing.Size(144, 20);
@@ -970,6 +953,7 @@ namespace Telnoro.ReportPrint
 			this.PreviousStep = "StepWhere";
 			this.StepTitle = "第四步：配置报表";
 			this.ShowStep += new System.EventHandler(this.Step3_ShowStep);
+			this.ValidateStep += new System.ComponentModel.CancelEventHandler(this.StepReport_ValidateStep);
 			this.Controls.SetChildIndex(this.tabControl1, 0);
 			this.Controls.SetChildIndex(this.Description, 0);
 			this.tabControl1.ResumeLayout(false);
@@ -1023,6 +1007,17 @@ namespace Telnoro.ReportPrint
 				this.optionJs.Add(this.Data.Tables[0].Columns[i].ColumnName,list);
 				this.cmbGpFieldList.Items.Add(this.Data.Tables[0].Columns[i].ColumnName);
 			}
+			// The %D field boxes list an empty choice, for a text with no field, then the columns.
+			foreach(ComboBox cmb in new ComboBox[]{this.cmbWzLeft,this.cmbWzCenter,this.cmbWzRight})
+			{
+				cmb.Items.Clear();
+				cmb.Items.Add("");
+				foreach(object StrField in this.cmbGpFieldList.Items)
+				{
+					cmb.Items.Add(StrField);
+				}
+				cmb.SelectedIndex=0;
+			}
 			this.RefreshJs();
 			// With a table that has no columns, setting index 0 throws.
 			this.cmbGpFieldList.SelectedIndex=0;
@@ -1059,6 +1054,28 @@ namespace Telnoro.ReportPrint
 				StrKey=StrKey.Substring(0,StrKey.IndexOf("："));
 				this.optionYeMei.Remove(StrKey);
 				this.RefreshListYm();
+			}
+		}
+
+		private void btnWzAdd_Click(object sender, System.EventArgs e)
+		{
+			// An entry holds 表头 or 表尾, then the left, centre and right texts, each followed by
+			// the field whose value replaces its %D.
+			string[] newl={this.radioWzHeader.Checked?"表头":"表尾",this.txtWzLeft.Text.Trim(),this.cmbWzLeft.Text,this.txtWzCenter.Text.Trim(),this.cmbWzCenter.Text,this.txtWzRight.Text.Trim(),this.cmbWzRight.Text};
+			this.optionWz.Add(newl);
+			this.lstWz.Items.Add(newl[0]+"："+newl[1]+"["+newl[2]+"]   "+newl[3]+"["+newl[4]+"]   "+newl[5]+"["+newl[6]+"]");
+		}
+
+		private void btnWzDel_Click(object sender, System.EventArgs e)
+		{
+			if(this.lstWz.SelectedIndex<0)
+			{
+				MessageBox.Show("选择一个需要删除的表格标题或者尾注");
+			}
+			else
+			{
+				this.optionWz.RemoveAt(this.lstWz.SelectedIndex);
+				this.lstWz.Items.RemoveAt(this.lstWz.SelectedIndex);
 			}
 		}
 
@@ -1251,6 +1268,19 @@ namespace Telnoro.ReportPrint
 			this.DiaPageSetup.ShowDialog();
 		}
 
+		private void StepReport_ValidateStep(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			// 完成 prints directly; a failed build keeps the wizard open.
+			if(this.BuildReport())
+			{
+				this.report.Print();
+			}
+			else
+			{
+				e.Cancel=true;
+			}
+		}
+
 		private void button2_Click(object sender, System.EventArgs e)
 		{
 			bool blnTmp=this.BuildReport();
@@ -1304,7 +1334,9 @@ namespace Telnoro.ReportPrint
 		private bool BuildReport()
 		{
 			bool blnTmp=true;
-			report=new Report(this.Data.Tables[0].DefaultView);
+			// A copy, because an expression column is added to the report's table: each build
+			// starts again from the fetched data.
+			report=new Report(this.Data.Tables[0].Copy().DefaultView);
 			// The page settings come from the document edited by DiaPageSetup, so page setup
 			// changes reach the report.
 			report.DefaultPageSettings=printDocument1.DefaultPageSettings;
@@ -1403,13 +1435,45 @@ namespace Telnoro.ReportPrint
 					}
 				}
 			}
+			else
+			{
+				for(int i=0;i<this.Data.Tables[0].Columns.Count;i++)
+				{
+					report.AddReportColumn(this.Data.Tables[0].Columns[i].ColumnName,this.Data.Tables[0].Columns[i].Caption);
+				}
+			}
+			if(this.chkWz.Checked)
+			{
+				foreach(string[] values in this.optionWz)
+				{
+					// A field that is not a column throws, and is reported like a failing column.
+					try
+					{
+						if(values[0].Equals("表头"))
+						{
+							report.AddTableTitle(values[1],values[2],values[3],values[4],values[5],values[6]);
+						}
+						else
+						{
+							report.AddTableTailor(values[1],values[2],values[3],values[4],values[5],values[6]);
+						}
+					}
+					catch(Exception error)
+					{
+						MessageBox.Show("增加表格标题尾注出错！"+error.Message,"错误",MessageBoxButtons.OK,MessageBoxIcon.Error);
+						blnTmp=false;
+					}
+				}
+			}
 
 			//增加分组
 			if(this.chkFz.Checked)
 			{
 				for(int i=0;i<this.optionGp.Count;i++)
 				{
-					report.AddGroup((string)this.optionGp.GetKey(i),Sorts.Desc);
+					string StrKey=(string)this.optionGp.GetKey(i);
+					// optionGp stores true for ascending.
+					report.AddGroup(StrKey,(bool)this.optionGp[StrKey]?Sorts.Asc:Sorts.Desc);
 				}
 				report.ShowGroupHeader=this.chkGpShowHeader.Checked;
 				report.SeparateGroup=this.chkGpSep.Checked;
@@ -1467,6 +1531,16 @@ namespace Telnoro.ReportPrint
 			{
 				this.cmbGpLst.Items.Add((string)this.optionGp.GetKey(i));
 			}
+		}
+
+		private void btnGpDelete_Click(object sender, System.EventArgs e)
+		{
+			if(this.cmbGpLst.SelectedIndex<0)
+			{
+				return;
+			}
+			this.optionGp.Remove(this.optionGp.GetKey(this.cmbGpLst.SelectedIndex));
+			this.RefreshGp();
 		}
 
 		private void btnGpUp_Click(object sender, System.EventArgs e)
