@@ -636,9 +636,8 @@ namespace Telnoro.ReportPrint
 
 			if( mPageFooter != null )
 			{
-				// The first footer group uses the page header style, and the later ones use the
-				// page footer style.
-				builder.PageFooter.AddSection( builder.GetRepeatable( (string)mPageFooter[0], (string)mPageFooter[1], (string)mPageFooter[2], TextStyle.PageHeader, (HorizontalAlignment)mPageFooter[3] ) );
+				// Every footer group uses the page footer style.
+				builder.PageFooter.AddSection( builder.GetRepeatable( (string)mPageFooter[0], (string)mPageFooter[1], (string)mPageFooter[2], TextStyle.PageFooter, (HorizontalAlignment)mPageFooter[3] ) );
 				if( mPageFooter.Count > 4 )
 					builder.PageFooter.AddSection( builder.GetRepeatable( (string)mPageFooter[4], (string)mPageFooter[5], (string)mPageFooter[6], TextStyle.PageFooter, (HorizontalAlignment)mPageFooter[7] ) );
 				if( mPageFooter.Count > 8 )
