@@ -39,6 +39,7 @@ namespace Telnoro.ReportPrint
 		private Hashtable formats;
 		private int row = 0;
 		private float[] widths;
+		private float headerHeight;
 		private ArrayList heights = new ArrayList();
 
 		internal ReportSectionData(DataView data, bool showHeader, Pen pen, Hashtable formats)
@@ -95,12 +96,16 @@ namespace Telnoro.ReportPrint
 				width += widths[j];
 			}
 			heights.Clear();
-			float height = showHeader ? RowHeight(doc, g, -1) : 0;
+			headerHeight = showHeader ? RowHeight(doc, g, -1) : 0;
+			float height = headerHeight;
 			float room = Inner(bounds).Height;
-			for (int i = row; i < data.Count && height + RowHeight(doc, g, i) <= room; i++)
+			for (int i = row; i < data.Count; i++)
 			{
-				heights.Add(RowHeight(doc, g, i));
-				height += (float)heights[heights.Count - 1];
+				float rowHeight = RowHeight(doc, g, i);
+				if (height + rowHeight > room)
+					break;
+				heights.Add(rowHeight);
+				height += rowHeight;
 			}
 			if (heights.Count == 0 && row < data.Count)
 				height = 0;
@@ -115,7 +120,7 @@ namespace Telnoro.ReportPrint
 				bounds = Inner(bounds.GetBounds(Size, HorizontalAlignment, VerticalAlignment));
 				float y = bounds.Position.Y;
 				if (showHeader)
-					y = DrawRow(doc, g, -1, bounds, y, RowHeight(doc, g, -1));
+					y = DrawRow(doc, g, -1, bounds, y, headerHeight);
 				for (int i = 0; i < heights.Count; i++)
 					y = DrawRow(doc, g, row + i, bounds, y, (float)heights[i]);
 				row += heights.Count;
