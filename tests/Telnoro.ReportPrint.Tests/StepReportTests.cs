@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.Drawing.Printing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -11,7 +10,6 @@ namespace Telnoro.ReportPrint.Tests
 {
 	// Step 4 as the wizard shows it, over the rows of WizardTests' handler (Name, Age, Money).
 	// Building a report reads the page settings, so these tests need a printer (see DESIGN.md).
-	[Collection("WinForms")]
 	public class StepReportTests
 	{
 		static T Find<T>(Control c, string name) where T : Control
@@ -167,10 +165,7 @@ namespace Telnoro.ReportPrint.Tests
 			Assert.False(r.ShowGroupHeader);
 			Assert.True(r.SeparateGroup);
 			Assert.True(r.SeparateStartNewPage);
-			PreviewPrintController pages = new PreviewPrintController();
-			r.PrintController = pages;
-			r.Print();
-			Assert.Equal(3, pages.GetPreviewPageInfo().Length);
+			Assert.Equal(3, ReportTests.CountPages(r));
 			w.Close();
 		}
 

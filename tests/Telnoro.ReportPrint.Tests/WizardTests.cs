@@ -9,12 +9,6 @@ using Xunit;
 
 namespace Telnoro.ReportPrint.Tests
 {
-	[CollectionDefinition("WinForms", DisableParallelization = true)]
-	public class WinFormsCollection
-	{
-	}
-
-	[Collection("WinForms")]
 	public class WizardTests
 	{
 		// The OnGetData requests of the last wizard opened by Open.
