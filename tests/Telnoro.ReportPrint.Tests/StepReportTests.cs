@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Telnoro.ReportPrint;
 using Xunit;
+using static Telnoro.ReportPrint.Tests.WizardTests;
 
 namespace Telnoro.ReportPrint.Tests
 {
@@ -12,16 +13,6 @@ namespace Telnoro.ReportPrint.Tests
 	// Building a report reads the page settings, so these tests need a printer (see DESIGN.md).
 	public class StepReportTests
 	{
-		static T Find<T>(Control c, string name) where T : Control
-		{
-			return WizardTests.Find<T>(c, name);
-		}
-
-		static void Click(Control c, string name)
-		{
-			Find<Button>(c, name).PerformClick();
-		}
-
 		// Tabs show their controls (a hidden button does not click) and enable them from the base tab.
 		static void Tab(Wizard w, string page)
 		{
@@ -178,10 +169,10 @@ namespace Telnoro.ReportPrint.Tests
 			Find<CheckBox>(w, "chkjshj").Checked = true;
 			Click(w, "button3");
 			// A total over a text column fails the build.
-			Assert.Equal(1, WizardTests.CountMessages(() => WizardTests.Click(w, "btnNext")));
+			Assert.Equal(1, WizardTests.CountMessages(() => Click(w, "btnNext")));
 			Assert.False(w.IsDisposed);
 			Find<CheckBox>(w, "chkJs").Checked = false;
-			WizardTests.Click(w, "btnNext");
+			Click(w, "btnNext");
 			Assert.True(w.IsDisposed);
 		}
 	}
