@@ -5,6 +5,7 @@ using System.Collections;
 using System.Data;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Text.RegularExpressions;
 
 #endregion
 
@@ -334,11 +335,11 @@ namespace Telnoro.ReportPrint
                     foreach (DataRow dtrow in dt.Rows)
                     {
                         string express = FieldName;
-                        // Column names are replaced as plain text, in table order, so a name that
-                        // is part of another name also replaces that part.
+                        // Column names are replaced in table order, each only where it stands as a
+                        // whole name, not as a part of another name.
                         for (int j = 0; j < dt.Columns.Count; j++)
                         {
-                            express = express.Replace(dt.Columns[j].ColumnName, dtrow[j].ToString());
+                            express = Regex.Replace(express, @"(?<!\w)" + Regex.Escape(dt.Columns[j].ColumnName) + @"(?!\w)", dtrow[j].ToString());
                         }
                         Caculate caculate = new Caculate(express.Trim());
                         dtrow[columnName] = caculate.MakeCaculate();
@@ -650,14 +651,14 @@ namespace Telnoro.ReportPrint
 				builder.PageFooter.AddSection( mLineFooter );
 
 			// Printable width: paper width minus the side margins minus twice the thin pen width,
-			// rounded to whole units. In landscape the paper height is used instead, with the
-			// bottom and left margins taken off.
+			// rounded to whole units. In landscape the paper height is used instead; the margins
+			// already belong to the turned page.
 			float colWidth;
 			if (!this.DefaultPageSettings.Landscape)
 				colWidth = this.DefaultPageSettings.PaperSize.Width - this.DefaultPageSettings.Margins.Right -
 				this.DefaultPageSettings.Margins.Left - (int)(ThinPen.Width * 2 + 0.5);
 			else
-				colWidth = this.DefaultPageSettings.PaperSize.Height - this.DefaultPageSettings.Margins.Bottom -
+				colWidth = this.DefaultPageSettings.PaperSize.Height - this.DefaultPageSettings.Margins.Right -
 				this.DefaultPageSettings.Margins.Left - (int)(ThinPen.Width * 2 + 0.5);
 			// Column width rules: 0 means an automatic share, a value below 1 is a fraction of the
 			// printable width, and anything else is kept as given. Only the fractional widths are
@@ -952,9 +953,11 @@ namespace Telnoro.ReportPrint
 			Graphics g = e.Graphics;
 
 			float x = e.MarginBounds.Left;
-			float r = e.MarginBounds.Right;
+			// Under Mono the margin bounds of a landscape page are the portrait ones turned, so the
+			// right and bottom limits are worked out from the turned paper and its margins.
+			float r = (e.PageSettings.Landscape ? e.PageSettings.PaperSize.Height : e.PageSettings.PaperSize.Width) - e.PageSettings.Margins.Right;
 			float y = e.MarginBounds.Top;
-			float b = e.MarginBounds.Bottom;
+			float b = (e.PageSettings.Landscape ? e.PageSettings.PaperSize.Width : e.PageSettings.PaperSize.Height) - e.PageSettings.Margins.Bottom;
 			float width = e.MarginBounds.Width;
 			float height = e.MarginBounds.Height;
 			Bounds bounds = new Bounds( x, y, r, b );
@@ -1050,12 +1053,12 @@ namespace Telnoro.ReportPrint
 			DataTable sourcetable = dataview.Table;
 			dataview.Sort = sorting.Substring(0, sorting.Length - 1);
 
-			// The key is the group field values joined with no separator, so "1"+"23" and "12"+"3"
-			// produce the same key.
+			// The key is the group field values, each ended by a "\0" so that "1"+"23" and
+			// "12"+"3" stay apart.
 			string temphead = "";
 			foreach (ArrayList o in mGroupBy)
 			{
-				temphead += dataview[0][(string)o[0]].ToString();
+				temphead += dataview[0][(string)o[0]].ToString() + "\0";
 			}
 
 			DataTable GroupTable = new DataTable();
@@ -1065,7 +1068,7 @@ namespace Telnoro.ReportPrint
 				tempgroup = "";
 				foreach (ArrayList o in mGroupBy)
 				{
-					tempgroup += dataview[j][(string)o[0]].ToString();
+					tempgroup += dataview[j][(string)o[0]].ToString() + "\0";
 				}
 				if (!temphead.Equals(tempgroup))
 				{
@@ -1126,9 +1129,10 @@ namespace Telnoro.ReportPrint
 					Double total = 0;
 					for (int j = 0; j < dvTotal.Count; j++)
 					{
-						// Every value is parsed from its string form, so a null cell, which gives
-						// an empty string, throws a FormatException.
-						total += Double.Parse(dvTotal[j][(string)o[0]].ToString());
+						// Every value is parsed from its string form; a null cell adds nothing, as
+						// in SQL's SUM.
+						if (!(dvTotal[j][(string)o[0]] is DBNull))
+							total += Double.Parse(dvTotal[j][(string)o[0]].ToString());
 					}
 
 					objtotalname.Add((string)o[0]);

@@ -1,9 +1,13 @@
 // MainForm's report jobs (page setup, preview with each option, print from the preview), run as the
-// program joins them, and the rules of Caculate. Printed pages are read back from the PDF printer.
+// program joins them, a Report built in code as MainForm builds it, and the rules of Caculate. Printed
+// pages are read back from the PDF printer.
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Diagnostics;
 using System.Drawing.Printing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -68,7 +72,7 @@ namespace Telnoro.ReportPrint.Tests
 		/// <summary>
 		/// Runs the print and returns the text of the PDF it leaves in $HOME/PDF.
 		/// </summary>
-		internal static string PrintedText(Action print)
+		internal static string PrintedText(Action print, string options = "-layout")
 		{
 			string dir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
 			Directory.CreateDirectory(dir);
@@ -82,7 +86,7 @@ namespace Telnoro.ReportPrint.Tests
 				{
 					continue;
 				}
-				Process p = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + file + "\" -") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+				Process p = Process.Start(new ProcessStartInfo("pdftotext", options + " \"" + file + "\" -") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
 				string text = p.StandardOutput.ReadToEnd();
 				p.WaitForExit();
 				if (p.ExitCode == 0 && text.Trim().Length > 0)
@@ -165,6 +169,40 @@ namespace Telnoro.ReportPrint.Tests
 			Assert.True(text.IndexOf("姓氏:Thedodore") < text.IndexOf("姓名二"));
 			Assert.Contains("年龄:12", text);
 			Assert.True(text.IndexOf("所在单位:示例科技公司") > text.LastIndexOf("合计:"));
+		}
+
+		[Fact]
+		public void NullTotalsGroupKeysExpressionNamesAndLandscapeWidth()
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("A");
+			t.Columns.Add("B");
+			t.Columns.Add("Price", typeof(double));
+			t.Columns.Add("UnitPrice", typeof(double));
+			t.Columns.Add("Karma", typeof(int));
+			t.Rows.Add("1", "23", 10, 3, 5);
+			t.Rows.Add("12", "3", 10, 3, DBNull.Value);
+			Report report = new Report(t.DefaultView);
+			report.AddReportColumn("A", "A", 0.2f);
+			report.AddReportColumn("Karma", "Karma", 0.2f, true);
+			// UnitPrice is not touched by the name Price.
+			report.AddReportColumn("UnitPrice*2", "Cost", 0f, false, true);
+			Assert.Equal(new object[] { 6.0, 6.0 }, t.Rows.Cast<DataRow>().Select(r => r["Cost"]));
+			report.AddGroup("A", Sorts.Asc);
+			report.AddGroup("B", Sorts.Asc);
+			report.SeparateGroup = true;
+			report.SeparateStartNewPage = true;
+			report.DefaultPageSettings.Landscape = true;
+			report.DefaultPageSettings.Margins = new Margins(39, 98, 100, 157);
+			// "1","23" and "12","3" are two groups, and Karma's NULL adds nothing to its subtotal.
+			Assert.Equal(2, CountPages(report));
+			// In landscape the automatic column takes what the fractions leave between the left and right margins.
+			ArrayList cost = (ArrayList)((ArrayList)typeof(Report).GetField("mReportColumn", Private).GetValue(report))[2];
+			Assert.Equal(0.6 * (report.DefaultPageSettings.PaperSize.Height - 98 - 39 - 2), (float)cost[2], 2);
+			// Printed, the table starts at the left margin of the turned page, 28 points in.
+			report.PrintController = new StandardPrintController();
+			string words = PrintedText(() => report.Print(), "-bbox");
+			Assert.InRange(double.Parse(Regex.Match(words, "xMin=\"([0-9.]+)\"[^>]*>1<").Groups[1].Value, CultureInfo.InvariantCulture), 28, 40);
 		}
 
 		[Theory]
