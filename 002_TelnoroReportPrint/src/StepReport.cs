@@ -1270,10 +1270,18 @@ namespace Telnoro.ReportPrint
 
 		private void StepReport_ValidateStep(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			// 完成 prints directly; a failed build keeps the wizard open.
+			// 完成 prints directly; a failed build, or an error while printing, keeps the wizard open.
 			if(this.BuildReport())
 			{
-				this.report.Print();
+				try
+				{
+					this.report.Print();
+				}
+				catch(Exception error)
+				{
+					MessageBox.Show("打印报表出错！"+error.Message,"错误",MessageBoxButtons.OK,MessageBoxIcon.Error);
+					e.Cancel=true;
+				}
 			}
 			else
 			{

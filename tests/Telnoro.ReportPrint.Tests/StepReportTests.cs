@@ -163,7 +163,7 @@ namespace Telnoro.ReportPrint.Tests
 		[Fact]
 		public void FinishPrintsAndClosesButAFailedBuildStays()
 		{
-			Wizard w = WizardTests.ToStep4("");
+			Wizard w = WizardTests.ToStep4("1=0");
 			Tab(w, "pageJs");
 			Find<ComboBox>(w, "cmbJs").Text = "Name";
 			Find<CheckBox>(w, "chkjshj").Checked = true;
@@ -172,6 +172,16 @@ namespace Telnoro.ReportPrint.Tests
 			Assert.Equal(1, WizardTests.CountMessages(() => Click(w, "btnNext")));
 			Assert.False(w.IsDisposed);
 			Find<CheckBox>(w, "chkJs").Checked = false;
+			// Grouping over no rows fails the print with 没有数据！; nothing is printed.
+			Find<CheckBox>(w, "chkFz").Checked = true;
+			Tab(w, "pageFz");
+			Find<ComboBox>(w, "cmbGpFieldList").SelectedItem = "Name";
+			Click(w, "btnGpAdd");
+			Assert.Equal(1, WizardTests.CountMessages(() => Click(w, "btnNext")));
+			Assert.False(w.IsDisposed);
+			Click(w, "btnPrevious");
+			Find<TextBox>(w, "txtWhere").Text = "";
+			Click(w, "btnNext");
 			Click(w, "btnNext");
 			Assert.True(w.IsDisposed);
 		}

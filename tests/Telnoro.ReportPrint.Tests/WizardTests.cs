@@ -15,7 +15,7 @@ namespace Telnoro.ReportPrint.Tests
 		internal static List<GetDataEventArg> Asked = new List<GetDataEventArg>();
 
 		// Answers as MainForm's handler does: "tname" and "cname" for Tables, "data" for a query,
-		// and an empty DataSet for a query the server refuses (here: one holding "bad").
+		// no rows for the condition 1=0, and an empty DataSet for a query the server refuses (here: one holding "bad").
 		static void Answer(GetDataEventArg args)
 		{
 			Asked.Add(args);
@@ -38,9 +38,12 @@ namespace Telnoro.ReportPrint.Tests
 				d.Columns.Add("Name", typeof(string));
 				d.Columns.Add("Age", typeof(int));
 				d.Columns.Add("Money", typeof(double));
-				d.Rows.Add("张三", 30, 1.5);
-				d.Rows.Add("李四", 20, 2.5);
-				d.Rows.Add("王五", 25, 3.0);
+				if (!args.StrSQL.Contains("1=0"))
+				{
+					d.Rows.Add("张三", 30, 1.5);
+					d.Rows.Add("李四", 20, 2.5);
+					d.Rows.Add("王五", 25, 3.0);
+				}
 			}
 			args.Data = ds;
 		}
