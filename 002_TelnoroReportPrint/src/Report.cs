@@ -289,9 +289,9 @@ namespace Telnoro.ReportPrint
 
         /// <summary>
         /// Adds a column record in the order field, header, width, must-total, row style, header
-        /// style, calculated. Index 0 is later used as the column name when looking up styles and
-        /// totals. Returns true only when FieldName names an existing column, so a calculated
-        /// column gives false.
+        /// style, calculated, width as given (each print works the width out again from it). Index
+        /// 0 is later used as the column name when looking up styles and totals. Returns true only
+        /// when FieldName names an existing column, so a calculated column gives false.
         /// </summary>
         public bool AddReportColumn(string FieldName, string HeaderText, float width, bool mustTotal, TextStyle RowTextStyle, TextStyle HeaderTextStyle, bool isCaculate)
         {
@@ -356,6 +356,7 @@ namespace Telnoro.ReportPrint
                 temparray.Add(RowTextStyle);
                 temparray.Add(HeaderTextStyle);
                 temparray.Add(isCaculate);
+                temparray.Add(width);
                 mReportColumn.Add(temparray);
                 return bi;
             }
@@ -611,8 +612,8 @@ namespace Telnoro.ReportPrint
 
 		/// <summary>
 		/// Rebuilds every section from the stored column, group, header and footer settings, so it
-		/// runs again on each print and the fractional widths it writes back into the column
-		/// records persist between runs.
+		/// runs again on each print and works the column widths out anew from the widths as given,
+		/// for the page settings of that print.
 		/// </summary>
 		private void MakeDocument()
 		{
@@ -661,13 +662,13 @@ namespace Telnoro.ReportPrint
 				colWidth = this.DefaultPageSettings.PaperSize.Height - this.DefaultPageSettings.Margins.Right -
 				this.DefaultPageSettings.Margins.Left - (int)(ThinPen.Width * 2 + 0.5);
 			// Column width rules: 0 means an automatic share, a value below 1 is a fraction of the
-			// printable width, and anything else is kept as given. Only the fractional widths are
-			// taken off the space left for the automatic columns.
+			// printable width, and anything else is kept as given. The fractional and the given
+			// widths are taken off the space left for the automatic columns.
 			int autoCount = 0;
 			float lastWidth = colWidth;
 			foreach (ArrayList o in mReportColumn)
 			{
-				float width = (float)o[2];
+				float width = (float)o[7];
 				if ((bool)o[3])
 					mIsTotal = true;
 				if (StaticVars.equalsFloat(width, 0))
@@ -677,17 +678,19 @@ namespace Telnoro.ReportPrint
 					o[2] = colWidth * width;
 					lastWidth -= colWidth * width;
 				}
+				else
+					lastWidth -= width;
 			}
 
 			// Example: printable width 700 with widths 0.2, 0, 0 and 100 gives 140 for the first
-			// column, then (700 - 140) / 2 = 280 for each automatic column; the 100 stays as it
-			// is.
+			// column, then (700 - 140 - 100) / 2 = 230 for each automatic column; the 100 stays as
+			// it is.
 			if (autoCount != 0)
 			{
 				lastWidth = lastWidth / autoCount;
 				foreach (ArrayList o in mReportColumn)
 				{
-					float width = (float)o[2];
+					float width = (float)o[7];
 					if (StaticVars.equalsFloat(width, 0))
 						o[2] = lastWidth;
 				}

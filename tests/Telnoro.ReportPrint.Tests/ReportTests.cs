@@ -172,7 +172,7 @@ namespace Telnoro.ReportPrint.Tests
 		}
 
 		[Fact]
-		public void NullTotalsGroupKeysExpressionNamesAndLandscapeWidth()
+		public void NullTotalsGroupKeysExpressionNamesAndWidthsAfterAPageChange()
 		{
 			DataTable t = new DataTable();
 			t.Columns.Add("A");
@@ -188,17 +188,20 @@ namespace Telnoro.ReportPrint.Tests
 			// UnitPrice is not touched by the name Price.
 			report.AddReportColumn("UnitPrice*2", "Cost", 0f, false, true);
 			Assert.Equal(new object[] { 6.0, 6.0 }, t.Rows.Cast<DataRow>().Select(r => r["Cost"]));
+			report.AddReportColumn("B", "B", 100f);
 			report.AddGroup("A", Sorts.Asc);
 			report.AddGroup("B", Sorts.Asc);
 			report.SeparateGroup = true;
 			report.SeparateStartNewPage = true;
+			// Printed once in portrait, then again in landscape.
+			CountPages(report);
 			report.DefaultPageSettings.Landscape = true;
 			report.DefaultPageSettings.Margins = new Margins(39, 98, 100, 157);
 			// "1","23" and "12","3" are two groups, and Karma's NULL adds nothing to its subtotal.
 			Assert.Equal(2, CountPages(report));
-			// In landscape the automatic column takes what the fractions leave between the left and right margins.
+			// In landscape the automatic column takes what the fractions and the fixed 100 leave between the left and right margins.
 			ArrayList cost = (ArrayList)((ArrayList)typeof(Report).GetField("mReportColumn", Private).GetValue(report))[2];
-			Assert.Equal(0.6 * (report.DefaultPageSettings.PaperSize.Height - 98 - 39 - 2), (float)cost[2], 2);
+			Assert.Equal(0.6 * (report.DefaultPageSettings.PaperSize.Height - 98 - 39 - 2) - 100, (float)cost[2], 2);
 			// Printed, the table starts at the left margin of the turned page, 28 points in.
 			report.PrintController = new StandardPrintController();
 			string words = PrintedText(() => report.Print(), "-bbox");
