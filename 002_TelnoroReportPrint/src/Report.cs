@@ -204,9 +204,14 @@ namespace Telnoro.ReportPrint
                 // 添加表头的同时检查表头中域是否存在
                 for (int i = 0; i < mDataSource.Table.Columns.Count; i++)
                 {
-                    // Counts the source columns whose name matches any of the three fields; each
-                    // empty field name then adds one, and the total must come to 3.
-                    if (mDataSource.Table.Columns[i].ColumnName.Equals(LeftFieldName) || mDataSource.Table.Columns[i].ColumnName.Equals(CenterFieldName) || mDataSource.Table.Columns[i].ColumnName.Equals(RightFieldName))
+                    // Counts each of the three fields that names a source column, so one column
+                    // may fill two places; each empty field name then adds one, and the total must
+                    // come to 3.
+                    if (mDataSource.Table.Columns[i].ColumnName.Equals(LeftFieldName))
+                        bj++;
+                    if (mDataSource.Table.Columns[i].ColumnName.Equals(CenterFieldName))
+                        bj++;
+                    if (mDataSource.Table.Columns[i].ColumnName.Equals(RightFieldName))
                         bj++;
                 }
                 if (LeftFieldName.Equals(""))
@@ -252,7 +257,11 @@ namespace Telnoro.ReportPrint
                 // 添加表头的同时检查表尾中域是否存在
                 for (int i = 0; i < mDataSource.Table.Columns.Count; i++)
                 {
-                    if (mDataSource.Table.Columns[i].ColumnName.Equals(LeftFieldName) || mDataSource.Table.Columns[i].ColumnName.Equals(CenterFieldName) || mDataSource.Table.Columns[i].ColumnName.Equals(RightFieldName))
+                    if (mDataSource.Table.Columns[i].ColumnName.Equals(LeftFieldName))
+                        bj++;
+                    if (mDataSource.Table.Columns[i].ColumnName.Equals(CenterFieldName))
+                        bj++;
+                    if (mDataSource.Table.Columns[i].ColumnName.Equals(RightFieldName))
                         bj++;
                 }
                 if (LeftFieldName.Equals(""))
@@ -323,9 +332,9 @@ namespace Telnoro.ReportPrint
                 // added to the source table once, here, and filled row by row.
                 if (isCaculate)
                 {
-                    // If a column with this header already exists, a random number from 1 to 99999
-                    // is appended to keep the new column name apart.
-                    if (GetReportColumn(columnName).Count > 0)
+                    // If a report or source column with this header already exists, a random number
+                    // from 1 to 99999 is appended to keep the new column name apart.
+                    if (GetReportColumn(columnName).Count > 0 || mDataSource.Table.Columns.Contains(columnName))
                     {
                         Random r = new Random(DateTime.Now.Millisecond);
                         columnName = HeaderText + r.Next(1, 100000).ToString();
