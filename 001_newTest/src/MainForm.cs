@@ -35,7 +35,7 @@ namespace newTest
 		private System.Windows.Forms.Button button1;
 		private System.Data.OleDb.OleDbConnection oleDbConnection1;
 		private System.Data.SqlClient.SqlConnection sqlConn;
-		private System.Windows.Forms.Button c;
+		private System.Windows.Forms.Button button4;
 
 		public MainForm()
 		{
@@ -43,8 +43,8 @@ namespace newTest
 			// Windows 窗体设计器支持所必需的
 			//
 			InitializeComponent();
-			// The constructor replaces the designer's field with a fresh ReportDocument, so the
-			// page setup dialog and button4_Click share one settings object.
+			// The designer does not create the ReportDocument: the one made here is shared by the
+			// page setup dialog and button4_Click, so both use one settings object.
 			reportDocument1 = new ReportDocument();
 			// PageSetupDialog requires a Document or PageSettings before ShowDialog; without this
 			// line the dialog throws.
@@ -80,7 +80,7 @@ namespace newTest
 			this.cknew = new System.Windows.Forms.CheckBox();
 			this.cksep = new System.Windows.Forms.CheckBox();
 			this.ckShowhead = new System.Windows.Forms.CheckBox();
-			this.c = new System.Windows.Forms.Button();
+			this.button4 = new System.Windows.Forms.Button();
 			this.btnPageSettings = new System.Windows.Forms.Button();
 			this.printPreviewDialog1 = new System.Windows.Forms.PrintPreviewDialog();
 			this.pageSetupDialog1 = new System.Windows.Forms.PageSetupDialog();
@@ -99,7 +99,7 @@ namespace newTest
 			this.groupBox1.Controls.Add(this.cknew);
 			this.groupBox1.Controls.Add(this.cksep);
 			this.groupBox1.Controls.Add(this.ckShowhead);
-			this.groupBox1.Controls.Add(this.c);
+			this.groupBox1.Controls.Add(this.button4);
 			this.groupBox1.Controls.Add(this.btnPageSettings);
 			this.groupBox1.Location = new System.Drawing.Point(29, 17);
 			this.groupBox1.Name = "groupBox1";
@@ -173,14 +173,14 @@ namespace newTest
 			this.ckShowhead.TabIndex = 4;
 			this.ckShowhead.Text = "是否显示分组标题";
 			// 
-			// c
+			// button4
 			// 
-			this.c.Location = new System.Drawing.Point(136, 24);
-			this.c.Name = "c";
-			this.c.Size = new System.Drawing.Size(144, 23);
-			this.c.TabIndex = 3;
-			this.c.Text = "Report类打印预览";
-			this.c.Click += new System.EventHandler(this.button4_Click);
+			this.button4.Location = new System.Drawing.Point(136, 24);
+			this.button4.Name = "button4";
+			this.button4.Size = new System.Drawing.Size(144, 23);
+			this.button4.TabIndex = 3;
+			this.button4.Text = "Report类打印预览";
+			this.button4.Click += new System.EventHandler(this.button4_Click);
 			// 
 			// btnPageSettings
 			// 
