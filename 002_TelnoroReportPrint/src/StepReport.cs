@@ -952,7 +952,7 @@ namespace Telnoro.ReportPrint
 			this.NextStep = "StepFinish";
 			this.PreviousStep = "StepWhere";
 			this.StepTitle = "第四步：配置报表";
-			this.ShowStep += new System.EventHandler(this.Step3_ShowStep);
+			this.ShowStep += new System.EventHandler(this.StepReport_ShowStep);
 			this.ValidateStep += new System.ComponentModel.CancelEventHandler(this.StepReport_ValidateStep);
 			this.Controls.SetChildIndex(this.tabControl1, 0);
 			this.Controls.SetChildIndex(this.Description, 0);
@@ -974,7 +974,7 @@ namespace Telnoro.ReportPrint
 		}
 		#endregion
 
-		private void Step3_ShowStep(object sender, System.EventArgs e)
+		private void StepReport_ShowStep(object sender, System.EventArgs e)
 		{
 			// This step reads its DataSet from the StepWhere step and uses only Tables[0]. Without
 			// that step the wizard cannot go on.
@@ -1291,8 +1291,7 @@ namespace Telnoro.ReportPrint
 
 		private void button2_Click(object sender, System.EventArgs e)
 		{
-			bool blnTmp=this.BuildReport();
-			if(blnTmp)
+			if(this.BuildReport())
 			{
 				this.DiaPrintPreview.Document=this.report;
 				this.DiaPrintPreview.ShowDialog();
