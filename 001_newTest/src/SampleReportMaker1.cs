@@ -67,9 +67,7 @@ namespace newTest
 			tb.Rows.Add(new Object[] {"Mother" ,"Teresa"  ,new DateTime(1910,8,27),12,12.1f,"示例科技公司"} );
 			
 
-			DataView dv = tb.DefaultView;
-
-			return dv;
+			return tb.DefaultView;
 		}
 	}
 

@@ -199,7 +199,7 @@ namespace Telnoro.ReportPrint
         /// </summary>
         public bool AddTableTitle(string LeftTitle, string LeftFieldName, string CenterTitle, string CenterFieldName, string RightTitle, string RightFieldName)
         {
-            int bj = 0;
+            int validFields = 0;
             {
                 // 添加表头的同时检查表头中域是否存在
                 for (int i = 0; i < mDataSource.Table.Columns.Count; i++)
@@ -208,19 +208,19 @@ namespace Telnoro.ReportPrint
                     // may fill two places; each empty field name then adds one, and the total must
                     // come to 3.
                     if (mDataSource.Table.Columns[i].ColumnName.Equals(LeftFieldName))
-                        bj++;
+                        validFields++;
                     if (mDataSource.Table.Columns[i].ColumnName.Equals(CenterFieldName))
-                        bj++;
+                        validFields++;
                     if (mDataSource.Table.Columns[i].ColumnName.Equals(RightFieldName))
-                        bj++;
+                        validFields++;
                 }
                 if (LeftFieldName.Equals(""))
-                    bj += 1;
+                    validFields += 1;
                 if (CenterFieldName.Equals(""))
-                    bj += 1;
+                    validFields += 1;
                 if (RightFieldName.Equals(""))
-                    bj += 1;
-                if (bj != 3)
+                    validFields += 1;
+                if (validFields != 3)
                     throw new Exception("在数据源中没有指定名称的列！", new Exception());
             }
             LayeredSections title = new LayeredSections(true, false);
@@ -252,25 +252,25 @@ namespace Telnoro.ReportPrint
         /// </summary>
         public bool AddTableTailor(string LeftTitle, string LeftFieldName, string CenterTitle, string CenterFieldName, string RightTitle, string RightFieldName)
         {
-            int bj = 0;
+            int validFields = 0;
             {
                 // 添加表头的同时检查表尾中域是否存在
                 for (int i = 0; i < mDataSource.Table.Columns.Count; i++)
                 {
                     if (mDataSource.Table.Columns[i].ColumnName.Equals(LeftFieldName))
-                        bj++;
+                        validFields++;
                     if (mDataSource.Table.Columns[i].ColumnName.Equals(CenterFieldName))
-                        bj++;
+                        validFields++;
                     if (mDataSource.Table.Columns[i].ColumnName.Equals(RightFieldName))
-                        bj++;
+                        validFields++;
                 }
                 if (LeftFieldName.Equals(""))
-                    bj += 1;
+                    validFields += 1;
                 if (CenterFieldName.Equals(""))
-                    bj += 1;
+                    validFields += 1;
                 if (RightFieldName.Equals(""))
-                    bj += 1;
-                if (bj != 3)
+                    validFields += 1;
+                if (validFields != 3)
                     throw new Exception("在数据源中没有指定名称的列！", new Exception());
             }
             LayeredSections tailor = new LayeredSections(true, false);
@@ -304,7 +304,7 @@ namespace Telnoro.ReportPrint
         /// </summary>
         public bool AddReportColumn(string FieldName, string HeaderText, float width, bool mustTotal, TextStyle RowTextStyle, TextStyle HeaderTextStyle, bool isCaculate)
         {
-            bool bi = false;
+            bool found = false;
             if (DataSource == null)
                 throw new Exception("没有指定数据源，请首先指定数据源！", new Exception());
             for (int m = 0; m < mDataSource.Table.Columns.Count; m++)
@@ -319,11 +319,11 @@ namespace Telnoro.ReportPrint
                         if (!tp.IsValueType || (System.Type.GetTypeCode(tp) == TypeCode.Boolean) || (System.Type.GetTypeCode(tp) == TypeCode.Byte) || (System.Type.GetTypeCode(tp) == TypeCode.Char) || (System.Type.GetTypeCode(tp) == TypeCode.DateTime) || (System.Type.GetTypeCode(tp) == TypeCode.DBNull) || (System.Type.GetTypeCode(tp) == TypeCode.Empty) || (System.Type.GetTypeCode(tp) == TypeCode.Object) || (System.Type.GetTypeCode(tp) == TypeCode.String) || (System.Type.GetTypeCode(tp) == TypeCode.SByte))
                             throw new Exception("指定的列不是数值类型，无法进行合计", new Exception());
                     }
-                    bi = true;
+                    found = true;
                     break;
                 }
             }
-            if (!bi && !isCaculate)
+            if (!found && !isCaculate)
                 throw new Exception("指定的数据源中没有包含需要的数据！", new Exception());
 
             {
@@ -367,7 +367,7 @@ namespace Telnoro.ReportPrint
                 temparray.Add(isCaculate);
                 temparray.Add(width);
                 mReportColumn.Add(temparray);
-                return bi;
+                return found;
             }
         }
 
@@ -440,24 +440,24 @@ namespace Telnoro.ReportPrint
         public bool AddGroup(string FieldName, Sorts sort)
         {
 
-            bool bi = false;
+            bool found = false;
             for (int i = 0; i < mDataSource.Table.Columns.Count; i++)
             {
                 if (mDataSource.Table.Columns[i].ColumnName.Equals(FieldName))
                 {
-                    bi = true;
+                    found = true;
                     break;
                 }
             }
 
-            if (!bi)
+            if (!found)
                 throw new Exception("在数据源中没有指定名称的列！");
 
             ArrayList temparray = new ArrayList();
             temparray.Add(FieldName);
             temparray.Add(sort);
             mGroupBy.Add(temparray);
-            return bi;
+            return found;
         }
 
         public void AddPageHeader(string leftText, string centerText, string rightText)
@@ -721,20 +721,19 @@ namespace Telnoro.ReportPrint
 				textrow.HorizontalAlignment = HorizontalAlignment.Center;
 				builder.AddSection(textrow);
 
-				DataView dvTitle = mDataSource;
 				if (mTableTitle.Count > 0)
 				{
 					foreach (LayeredSections o in mTableTitle)
 					{
 						for (int j1 = 0; j1 < o.SectionCount; j1++)
 						{
-							((RepeatDataTextSection)o.GetSection(j1)).DataSource = dvTitle;
+							((RepeatDataTextSection)o.GetSection(j1)).DataSource = mDataSource;
 						}
 						builder.AddSection(o);
 					}
 				}
 
-				ReportSectionData reportdata = builder.AddDataSection(dvTitle, true);
+				builder.AddDataSection(mDataSource, true);
 
 				builder.CurrentSection.HorizontalAlignment = HorizontalAlignment.Center;
 				{
