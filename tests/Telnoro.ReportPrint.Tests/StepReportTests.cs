@@ -10,7 +10,7 @@ using static Telnoro.ReportPrint.Tests.WizardTests;
 namespace Telnoro.ReportPrint.Tests
 {
 	// Step 4 as the wizard shows it, over the rows of WizardTests' handler (Name, Age, Money).
-	// Building a report reads the page settings, so these tests need a printer (see DESIGN.md).
+	// Building a report reads the page settings, so these tests need a printer (see README.md).
 	public class StepReportTests
 	{
 		// Tabs show their controls (a hidden button does not click) and enable them from the base tab.
