@@ -3,7 +3,7 @@
 # nothing answers on port 1433, then runs newTest.exe under Mono (under xvfb-run without a display).
 set -e
 cd "$(dirname "$0")"
-[ -f 001_newTest/bin/Debug/net48/newTest.exe ] || dotnet build TelnoroReportPrint.sln
+[ -f newTest/bin/Debug/net48/newTest.exe ] || dotnet build TelnoroReportPrint.sln
 bash .ci/printer
 if ! (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null; then
 	dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll > /dev/null &
@@ -11,7 +11,7 @@ if ! (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null; then
 	until (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null; do sleep 0.2; done
 fi
 if [ -z "${DISPLAY:-}" ]; then
-	xvfb-run -a mono 001_newTest/bin/Debug/net48/newTest.exe
+	xvfb-run -a mono newTest/bin/Debug/net48/newTest.exe
 else
-	mono 001_newTest/bin/Debug/net48/newTest.exe
+	mono newTest/bin/Debug/net48/newTest.exe
 fi
