@@ -67,7 +67,7 @@ namespace Telnoro.ReportPrint
 		private System.Windows.Forms.ComboBox cmbymKind;
 		private System.Windows.Forms.Label label9;
 		private System.Windows.Forms.ComboBox cmbGpFieldList;
-		private System.Windows.Forms.ListBox cmbGpLst;
+		private System.Windows.Forms.ListBox lstGp;
 		private System.Windows.Forms.Button btnGpAdd;
 		private System.Windows.Forms.Button btnGpDelete;
 		private System.Windows.Forms.CheckBox chkGpStartNew;
@@ -183,7 +183,7 @@ namespace Telnoro.ReportPrint
 			this.btnGpDown = new System.Windows.Forms.Button();
 			this.btnGpDelete = new System.Windows.Forms.Button();
 			this.btnGpAdd = new System.Windows.Forms.Button();
-			this.cmbGpLst = new System.Windows.Forms.ListBox();
+			this.lstGp = new System.Windows.Forms.ListBox();
 			this.cmbGpFieldList = new System.Windows.Forms.ComboBox();
 			this.label8 = new System.Windows.Forms.Label();
 			this.pageYs = new System.Windows.Forms.TabPage();
@@ -674,7 +674,7 @@ namespace Telnoro.ReportPrint
 			this.gpGp2.Controls.Add(this.btnGpDown);
 			this.gpGp2.Controls.Add(this.btnGpDelete);
 			this.gpGp2.Controls.Add(this.btnGpAdd);
-			this.gpGp2.Controls.Add(this.cmbGpLst);
+			this.gpGp2.Controls.Add(this.lstGp);
 			this.gpGp2.Controls.Add(this.cmbGpFieldList);
 			this.gpGp2.Controls.Add(this.label8);
 			this.gpGp2.Location = new System.Drawing.Point(8, 72);
@@ -736,14 +736,14 @@ namespace Telnoro.ReportPrint
 			this.btnGpAdd.Text = "增加";
 			this.btnGpAdd.Click += new System.EventHandler(this.btnGpAdd_Click);
 			// 
-			// cmbGpLst
+			// lstGp
 			// 
-			this.cmbGpLst.ItemHeight = 12;
-			this.cmbGpLst.Location = new System.Drawing.Point(72, 48);
-			this.cmbGpLst.Name = "cmbGpLst";
-			this.cmbGpLst.Size = new System.Drawing.Size(360, 112);
-			this.cmbGpLst.TabIndex = 2;
-			this.cmbGpLst.SelectedIndexChanged += new System.EventHandler(this.cmbGpLst_SelectedIndexChanged);
+			this.lstGp.ItemHeight = 12;
+			this.lstGp.Location = new System.Drawing.Point(72, 48);
+			this.lstGp.Name = "lstGp";
+			this.lstGp.Size = new System.Drawing.Size(360, 112);
+			this.lstGp.TabIndex = 2;
+			this.lstGp.SelectedIndexChanged += new System.EventHandler(this.lstGp_SelectedIndexChanged);
 			// 
 			// cmbGpFieldList
 			// 
@@ -1420,19 +1420,19 @@ namespace Telnoro.ReportPrint
 							}
 						}
 						string StrWidth=(string)list[1];
-						float dlblWidth=0;
+						float fltWidth=0;
 						// An empty width is passed as 0. A non-empty width has already passed
 						// float.Parse in button3_Click. Per the group box caption, a fractional
 						// value means a relative width.
 						if(!StrWidth.Equals(""))
 						{
-							dlblWidth=float.Parse(StrWidth);
+							fltWidth=float.Parse(StrWidth);
 						}
 						// A failing column is reported and skipped while the others are still
 						// added. The false result stops the preview from opening.
 						try
 						{
-							report.AddReportColumn(StrKey,(string)list[0],dlblWidth,(bool)list[3],blnDefaultField);
+							report.AddReportColumn(StrKey,(string)list[0],fltWidth,(bool)list[3],blnDefaultField);
 						}
 						catch(Exception error)
 						{
@@ -1533,50 +1533,50 @@ namespace Telnoro.ReportPrint
 		}
 		private void RefreshGp()
 		{
-			this.cmbGpLst.Items.Clear();
+			this.lstGp.Items.Clear();
 			for(int i=0;i<this.optionGp.Count;i++)
 			{
-				this.cmbGpLst.Items.Add((string)this.optionGp.GetKey(i));
+				this.lstGp.Items.Add((string)this.optionGp.GetKey(i));
 			}
 		}
 
 		private void btnGpDelete_Click(object sender, System.EventArgs e)
 		{
-			if(this.cmbGpLst.SelectedIndex<0)
+			if(this.lstGp.SelectedIndex<0)
 			{
 				return;
 			}
-			this.optionGp.Remove(this.optionGp.GetKey(this.cmbGpLst.SelectedIndex));
+			this.optionGp.Remove(this.optionGp.GetKey(this.lstGp.SelectedIndex));
 			this.RefreshGp();
 		}
 
 		private void btnGpUp_Click(object sender, System.EventArgs e)
 		{
-			if(this.cmbGpLst.SelectedIndex<0)
+			if(this.lstGp.SelectedIndex<0)
 			{
 				return;
 			}
-			this.optionGp.MoveUp(this.cmbGpLst.SelectedIndex);
+			this.optionGp.MoveUp(this.lstGp.SelectedIndex);
 			this.RefreshGp();
 		}
 
 		private void btnGpDown_Click(object sender, System.EventArgs e)
 		{
-			if(this.cmbGpLst.SelectedIndex<0)
+			if(this.lstGp.SelectedIndex<0)
 			{
 				return;
 			}
-			this.optionGp.MoveDown(this.cmbGpLst.SelectedIndex);
+			this.optionGp.MoveDown(this.lstGp.SelectedIndex);
 			this.RefreshGp();
 		}
 
-		private void cmbGpLst_SelectedIndexChanged(object sender, System.EventArgs e)
+		private void lstGp_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if(this.cmbGpLst.SelectedIndex<0)
+			if(this.lstGp.SelectedIndex<0)
 			{
 				return;
 			}
-			string StrKey=(string)this.cmbGpLst.Items[this.cmbGpLst.SelectedIndex];
+			string StrKey=(string)this.lstGp.Items[this.lstGp.SelectedIndex];
 			// optionGp stores true for ascending.
 			bool blnAsc=(bool)this.optionGp[StrKey];
 			this.cmbGpFieldList.Text=StrKey;
@@ -1588,12 +1588,12 @@ namespace Telnoro.ReportPrint
 				this.radioGpDesc.Checked=true;
 			}
 			// Up is disabled on the first group and Down on the last.
-			if(this.cmbGpLst.SelectedIndex==0)
+			if(this.lstGp.SelectedIndex==0)
 			{
 				this.btnGpUp.Enabled=false;
 				this.btnGpDown.Enabled=true;
 			}
-			else if(this.cmbGpLst.SelectedIndex==(this.optionGp.Count-1))
+			else if(this.lstGp.SelectedIndex==(this.optionGp.Count-1))
 			{
 				this.btnGpUp.Enabled=true;
 				this.btnGpDown.Enabled=false;

@@ -142,7 +142,7 @@ namespace Telnoro.ReportPrint.Tests
 				Find<RadioButton>(w, field == "Age" ? "radioGpDesc" : "radioGpAsc").Checked = true;
 				Click(w, "btnGpAdd");
 			}
-			ListBox lst = Find<ListBox>(w, "cmbGpLst");
+			ListBox lst = Find<ListBox>(w, "lstGp");
 			lst.SelectedIndex = 2;
 			Click(w, "btnGpUp");
 			lst.SelectedIndex = 0;
